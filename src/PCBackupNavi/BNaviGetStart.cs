@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Diagnostics;
 using Microsoft.Live;
-using PCBackupNavi.Common;
+using Common;
 
 namespace PCBackupNavi
 {

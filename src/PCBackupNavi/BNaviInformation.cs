@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Diagnostics;
-using PCBackupNavi.Common;
+using Common;
 
 namespace PCBackupNavi
 {
