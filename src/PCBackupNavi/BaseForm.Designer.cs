@@ -57,7 +57,7 @@ namespace PCBackupNavi
             //
             // BaseForm
             //
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
+            this.AutoScaleDimensions = new System.Drawing.SizeF(16F, 30F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(680, 400);
             this.Controls.Add(this.btn_Back);
