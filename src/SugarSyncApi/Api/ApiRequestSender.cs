@@ -65,7 +65,7 @@ namespace SugarSyncApi.Api
                 if (packet.UploadStream != null) {
                     request.ContentType = "application/octet-stream";
                     request.AllowWriteStreamBuffering = false;
-                    request.SendChunked = true;
+                    request.ContentLength = packet.UploadStream.Length - packet.UploadStream.Position;
                     using (Stream rs = request.GetRequestStream()) {
                         packet.UploadStream.CopyTo(rs, 65536);
                     }
