@@ -1636,6 +1636,10 @@ namespace PCBackupNavi
         /* メンバ関数 */
         private void ShowInformation()
         {
+            if (m_Module.GetTInformation())
+            {
+                new BNaviInformation(m_Module.m_sGetTInfoTitle, m_Module.m_sGetTInfoUrl).Show();
+            }
         }
 
         private void SetFormSize()
