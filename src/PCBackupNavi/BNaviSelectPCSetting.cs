@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -65,7 +66,30 @@ namespace PCBackupNavi
                     cmb_PCList.Items.Add(cont.CollectionItems.ElementAt(i).DisplayName);
                 }
             }
+            else if (m_Module.isOneDrive())
+            {
+                // ルートフォルダの下のフォルダ
+                foreach (IDictionary<string, object> item in GetOneDriveFolders(m_Config.OneDriveRootPath))
+                {
+                    if (0 == item["name"].ToString().CompareTo(m_Config.OneDriveRootName))
+                    {
+                        foreach (IDictionary<string, object> pc in GetOneDriveFolders(item["id"].ToString()))
+                        {
+                            cmb_PCList.Items.Add(pc["name"].ToString());
+                        }
+                    }
+                }
+            }
             cmb_PCList.SelectedItem = m_Config.OnlineRootName;
+        }
+
+        /// <summary>
+        /// OneDriveのフォルダ内のフォルダ一覧
+        /// </summary>
+        private List<IDictionary<string, object>> GetOneDriveFolders(string sFolderId)
+        {
+            List<object> items = (List<object>)fm.liveConnectClient.GetAsync(sFolderId + "/files").Result.Result["data"];
+            return items.Cast<IDictionary<string, object>>().Where(item => 0 == item["type"].ToString().CompareTo("folder")).ToList();
         }
 
         /// <summary>
