@@ -62,6 +62,7 @@ namespace PCBackupNavi
             this.ClientSize = new System.Drawing.Size(680, 400);
             this.Controls.Add(this.btn_Back);
             this.Controls.Add(this.lbl_Title);
+            this.Font = new System.Drawing.Font("MS UI Gothic", 18F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
