@@ -58,7 +58,7 @@ namespace PCBackupNavi
             // 
             this.lbl_ScheduleTitle.AutoSize = true;
             this.lbl_ScheduleTitle.BackColor = System.Drawing.Color.Transparent;
-            this.lbl_ScheduleTitle.Location = new System.Drawing.Point(20, 412);
+            this.lbl_ScheduleTitle.Location = new System.Drawing.Point(20, 434);
             this.lbl_ScheduleTitle.Name = "lbl_ScheduleTitle";
             this.lbl_ScheduleTitle.Text = "スケジュール";
             // 
@@ -66,7 +66,7 @@ namespace PCBackupNavi
             // 
             this.rb_Week.AutoSize = true;
             this.rb_Week.BackColor = System.Drawing.Color.Transparent;
-            this.rb_Week.Location = new System.Drawing.Point(90, 410);
+            this.rb_Week.Location = new System.Drawing.Point(100, 432);
             this.rb_Week.Name = "rb_Week";
             this.rb_Week.Text = "毎週";
             this.rb_Week.CheckedChanged += new System.EventHandler(this.Schedule_Changed);
@@ -75,14 +75,14 @@ namespace PCBackupNavi
             // 
             this.rb_Month.AutoSize = true;
             this.rb_Month.BackColor = System.Drawing.Color.Transparent;
-            this.rb_Month.Location = new System.Drawing.Point(160, 410);
+            this.rb_Month.Location = new System.Drawing.Point(170, 432);
             this.rb_Month.Name = "rb_Month";
             this.rb_Month.Text = "毎月";
             this.rb_Month.CheckedChanged += new System.EventHandler(this.Schedule_Changed);
             // 
             // nud_Day
             // 
-            this.nud_Day.Location = new System.Drawing.Point(230, 408);
+            this.nud_Day.Location = new System.Drawing.Point(240, 430);
             this.nud_Day.Maximum = new decimal(new int[] { 31, 0, 0, 0 });
             this.nud_Day.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
             this.nud_Day.Name = "nud_Day";
@@ -95,13 +95,13 @@ namespace PCBackupNavi
             // 
             this.lbl_Day.AutoSize = true;
             this.lbl_Day.BackColor = System.Drawing.Color.Transparent;
-            this.lbl_Day.Location = new System.Drawing.Point(282, 412);
+            this.lbl_Day.Location = new System.Drawing.Point(292, 434);
             this.lbl_Day.Name = "lbl_Day";
             this.lbl_Day.Text = "日";
             // 
             // nud_Hour
             // 
-            this.nud_Hour.Location = new System.Drawing.Point(320, 408);
+            this.nud_Hour.Location = new System.Drawing.Point(330, 430);
             this.nud_Hour.Maximum = new decimal(new int[] { 23, 0, 0, 0 });
             this.nud_Hour.Minimum = new decimal(new int[] { 0, 0, 0, 0 });
             this.nud_Hour.Name = "nud_Hour";
@@ -112,13 +112,13 @@ namespace PCBackupNavi
             // 
             this.lbl_Hour.AutoSize = true;
             this.lbl_Hour.BackColor = System.Drawing.Color.Transparent;
-            this.lbl_Hour.Location = new System.Drawing.Point(372, 412);
+            this.lbl_Hour.Location = new System.Drawing.Point(382, 434);
             this.lbl_Hour.Name = "lbl_Hour";
             this.lbl_Hour.Text = "時";
             // 
             // nud_Min
             // 
-            this.nud_Min.Location = new System.Drawing.Point(410, 408);
+            this.nud_Min.Location = new System.Drawing.Point(420, 430);
             this.nud_Min.Maximum = new decimal(new int[] { 59, 0, 0, 0 });
             this.nud_Min.Minimum = new decimal(new int[] { 0, 0, 0, 0 });
             this.nud_Min.Name = "nud_Min";
@@ -129,31 +129,31 @@ namespace PCBackupNavi
             // 
             this.lbl_Min.AutoSize = true;
             this.lbl_Min.BackColor = System.Drawing.Color.Transparent;
-            this.lbl_Min.Location = new System.Drawing.Point(462, 412);
+            this.lbl_Min.Location = new System.Drawing.Point(472, 434);
             this.lbl_Min.Name = "lbl_Min";
             this.lbl_Min.Text = "分";
             // 
             // flp_Week
             // 
             this.flp_Week.BackColor = System.Drawing.Color.Transparent;
-            this.flp_Week.Location = new System.Drawing.Point(90, 436);
+            this.flp_Week.Location = new System.Drawing.Point(80, 458);
             this.flp_Week.Name = "flp_Week";
-            this.flp_Week.Size = new System.Drawing.Size(570, 24);
+            this.flp_Week.Size = new System.Drawing.Size(590, 24);
             // 
             // lbl_Schedule
             // 
             this.lbl_Schedule.BackColor = System.Drawing.Color.Transparent;
             this.lbl_Schedule.ForeColor = System.Drawing.Color.Yellow;
-            this.lbl_Schedule.Location = new System.Drawing.Point(93, 462);
+            this.lbl_Schedule.Location = new System.Drawing.Point(83, 484);
             this.lbl_Schedule.Name = "lbl_Schedule";
-            this.lbl_Schedule.Size = new System.Drawing.Size(567, 18);
+            this.lbl_Schedule.Size = new System.Drawing.Size(587, 18);
             // 
             // btn_Default
             // 
             this.btn_Default.BackgroundImage = global::PCBackupNavi.Properties.Resources.btn_notext;
-            this.btn_Default.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+            this.btn_Default.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Tile;
             this.btn_Default.Font = new System.Drawing.Font("MS UI Gothic", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
-            this.btn_Default.Location = new System.Drawing.Point(250, 495);
+            this.btn_Default.Location = new System.Drawing.Point(250, 508);
             this.btn_Default.Name = "btn_Default";
             this.btn_Default.Size = new System.Drawing.Size(200, 45);
             this.btn_Default.Text = "初期設定に戻す";
@@ -163,9 +163,9 @@ namespace PCBackupNavi
             // btn_Save
             // 
             this.btn_Save.BackgroundImage = global::PCBackupNavi.Properties.Resources.btn_notext;
-            this.btn_Save.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+            this.btn_Save.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Tile;
             this.btn_Save.Font = new System.Drawing.Font("MS UI Gothic", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
-            this.btn_Save.Location = new System.Drawing.Point(466, 495);
+            this.btn_Save.Location = new System.Drawing.Point(466, 508);
             this.btn_Save.Name = "btn_Save";
             this.btn_Save.Size = new System.Drawing.Size(200, 45);
             this.btn_Save.Text = "保存";
@@ -175,9 +175,9 @@ namespace PCBackupNavi
             // BNaviSetting
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.BackgroundImage = global::PCBackupNavi.Properties.Resources.bgdlg_Settings;
-            this.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+            this.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Tile;
             this.ClientSize = new System.Drawing.Size(680, 560);
             this.Controls.Add(this.lbl_ScheduleTitle);
             this.Controls.Add(this.rb_Week);

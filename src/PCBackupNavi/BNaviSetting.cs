@@ -93,8 +93,9 @@ namespace PCBackupNavi
                 Controls.Add(lbl);
 
                 FlowLayoutPanel flp = new FlowLayoutPanel();
-                flp.Location = new Point(90, y);
-                flp.Size = new Size(570, 24);
+                flp.Location = new Point(80, y);
+                // PC設定は2行
+                flp.Size = new Size(590, n < m_cmbFolders.Length ? 24 : 48);
                 flp.BackColor = Color.Transparent;
                 Controls.Add(flp);
 
@@ -111,17 +112,17 @@ namespace PCBackupNavi
                 m_lblTypes[n] = new Label();
                 m_lblTypes[n].BackColor = Color.Transparent;
                 m_lblTypes[n].ForeColor = Color.Yellow;
-                m_lblTypes[n].Location = new Point(93, y + 25);
-                m_lblTypes[n].Size = new Size(567, 18);
+                m_lblTypes[n].Location = new Point(83, flp.Bottom + 1);
+                m_lblTypes[n].Size = new Size(587, 18);
                 Controls.Add(m_lblTypes[n]);
-                y += 46;
+                y = m_lblTypes[n].Bottom + 3;
 
                 if (n < m_cmbFolders.Length) {
                     m_cmbFolders[n] = new ComboBox();
                     m_cmbFolders[n].DropDownStyle = ComboBoxStyle.DropDownList;
                     m_cmbFolders[n].ForeColor = SystemColors.WindowText;
-                    m_cmbFolders[n].Location = new Point(93, y);
-                    m_cmbFolders[n].Size = new Size(407, 24);
+                    m_cmbFolders[n].Location = new Point(83, y);
+                    m_cmbFolders[n].Size = new Size(417, 24);
                     Controls.Add(m_cmbFolders[n]);
 
                     Button btnAdd = new Button();
