@@ -70,10 +70,11 @@ namespace PCBackupNavi.Tests
             this.ss = ss;
         }
 
-        // BackupProcMain's SugarSync path (after the PC settings step), with the token and folder
-        // that BNaviMain.GetSugarSyncBaseInfo gets.
+        // BackupProcMain's SugarSync path, with the token and folder that
+        // BNaviMain.GetSugarSyncBaseInfo gets.
         private static bool Backup(Modules m)
         {
+            Assert.Equal(0, m.Hikkoshi());
             string token = m.GetAccessToken(m.GetUserId(), m.GetUserPassword());
             ContainerInfo c = m.GetContainerInfo(token, m.GetUserInfo(token).WebArchive);
             m.DeleteChangePathFolders(token, c);
@@ -107,12 +108,17 @@ namespace PCBackupNavi.Tests
             string online, docs = Docs(out online);
             File.WriteAllText(docs + "/a.pdf", "one");
             File.WriteAllText(docs + "/b.docx", "bbb");
+            // PC設定のお気に入りを対象にする（設定画面と同じ保存）
+            var cb = Enumerable.Range(0, 5).Select(i => new CheckBox { Checked = i == 1 }).ToArray();
+            new DbAccess().ExecuteTransSQL((string[])new SetupModules().CreateSqlSetFileTypes(cb, cfg.Settings).ToArray(typeof(string)));
 
             Assert.True(Backup(m));
+            Assert.Contains("Favorites=1", File.ReadAllText(Path.Combine(ss.Root(), "Web Archive", cfg.OnlineRootName, cfg.Settings, "HIKKOSHI.cab")));
+            Assert.False(File.Exists(Path.Combine(cfg.TempFolder, "HIKKOSHI.cab")));
             Assert.Equal("one", File.ReadAllText(online + "/a.pdf"));
             Assert.Equal("bbb", File.ReadAllText(online + "/b.docx"));
             var rows = new DbAccess().GetDataSet("select * from BackupInfo", "T").Tables["T"].Rows.Cast<System.Data.DataRow>();
-            Assert.Equal(new[] { "9", "9" }, rows.Select(r => r["switch"].ToString()));
+            Assert.Equal(new[] { "9", "9", "9" }, rows.Select(r => r["switch"].ToString()));
 
             // 変更ファイルの再アップロード、削除ファイルの削除フォルダへの移動
             File.WriteAllText(docs + "/a.pdf", "two!");
