@@ -337,12 +337,12 @@ namespace PCBackupNavi
             return (List<object>)this.LiveCall((c, ct) => c.GetAsync(sFolderId + "/files", ct)).Result["data"];
         }
 
-        //'\'区切りのパスのフォルダIDを取得する（bCreate:ない場合は作成する、作成しない場合はnull）
+        //'\'区切り（Monoでは'/'も混じる）のパスのフォルダIDを取得する（bCreate:ない場合は作成する、作成しない場合はnull）
         private string GetFolderId(string sPath, bool bCreate)
         {
             string sId = this.m_Config.OneDriveRootPath;
             string sKey = string.Empty;
-            foreach (string sName in sPath.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries))
+            foreach (string sName in sPath.Split(new char[] { '\\', '/' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 sKey = sKey + "\\" + sName;
                 if (this.m_FolderIds.ContainsKey(sKey))
