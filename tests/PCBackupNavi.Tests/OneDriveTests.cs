@@ -97,7 +97,6 @@ namespace PCBackupNavi.Tests
             Assert.Equal("The user has denied access.", res.ErrorDescription);
 
             BNaviMain refused = NewMain();
-            Arrive(refused, "https://login.live.com/oauth20_authorize.srf?client_id=x");
             Arrive(refused, EndUrl + "?error=access_denied");
             Assert.Null(refused.liveConnectClient);
         }
