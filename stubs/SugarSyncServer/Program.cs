@@ -121,7 +121,7 @@ namespace SugarSyncServer
                 res.StatusCode = e.Status;
             }
             catch (Exception e) {
-                Console.Error.WriteLine(req.HttpMethod + " " + req.Url + ": " + e);
+                Console.Error.WriteLine(req.HttpMethod + " " + req.Url + ": " + e.Message);
                 res.StatusCode = 400;
             }
             try { res.Close(); } catch (Exception) { }
