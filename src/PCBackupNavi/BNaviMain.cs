@@ -677,7 +677,14 @@ namespace PCBackupNavi
                 // NotifyIcon opens its menu only on right click, so the non-public ShowContextMenu
                 // is called by reflection to do the same on left click.
                 MethodInfo mi = typeof(NotifyIcon).GetMethod("ShowContextMenu", BindingFlags.Instance | BindingFlags.NonPublic);
-                mi.Invoke(notifyIcon1, null);
+                if (mi != null)
+                {
+                    mi.Invoke(notifyIcon1, null);
+                }
+                else
+                {   //Monoには非公開メソッドがないため、メニューを直接開く
+                    contextMenuStrip1.Show(Cursor.Position);
+                }
             }
         }
 
