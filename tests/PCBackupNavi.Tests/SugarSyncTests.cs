@@ -208,6 +208,24 @@ namespace PCBackupNavi.Tests
             Assert.True(sw.ElapsedMilliseconds < 10000);
         }
 
+        [Fact]
+        public void Upgrade_FromAnInstallWithNoVersionRenamesTheOldFolders()
+        {
+            Modules m = ss.SignIn("old@example.jp");
+            string token = m.GetAccessToken(m.GetUserId(), m.GetUserPassword());
+            ContainerInfo c = m.GetContainerInfo(token, m.GetUserInfo(token).WebArchive);
+            new SugarSyncClient().GetContainerUrl(token, cfg.OnlineRootName + "\\" + cfg.Pictures, c.Contents, true);
+            new DbAccess().ExecuteSQL("update Config set set_str1 = '' where settingname = 'Startup' and category = 'Auto'");
+            Assert.True(m.isUpgradedBeforeV12("1.4.0") && m.isUpgradedBeforeV10());
+
+            Assert.True(m.UpgradeDone(token, c));
+            m.RefreshBackupInfo("1.4.0");
+            string root = Path.Combine(ss.Root("old@example.jp"), "Web Archive", cfg.OnlineRootName);
+            Assert.True(Directory.Exists(Path.Combine(root, cfg.Pictures + "old")));
+            Assert.False(Directory.Exists(Path.Combine(root, cfg.Pictures)));
+            Assert.False(m.isUpgradedBeforeV12("1.4.0") || m.isUpgradedBeforeV10());
+        }
+
         private class SlowStream : MemoryStream
         {
             public SlowStream() : base(new byte[1 << 20]) { }
