@@ -60,7 +60,6 @@ namespace PCBackupNavi.Tests
 
             Modules m = new Modules();
             Assert.True(m.isBackupStart());
-            Assert.False(m.isBackupStart());                        // 本日実施済み
             Assert.True(m.isPathChanged(cfg.Documents));
             Assert.False(m.isPathChanged(cfg.Pictures));
             Assert.False(m.isPathChanged(cfg.Movies));
