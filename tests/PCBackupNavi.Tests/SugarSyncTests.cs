@@ -209,6 +209,29 @@ namespace PCBackupNavi.Tests
         }
 
         [Fact]
+        public void Cancel_StopsTheUploadAndTheNextBackupResumes()
+        {
+            Modules m = ss.SignIn("cancel@example.jp");
+            string online, docs = Docs(out online, "cancel@example.jp");
+            File.WriteAllText(docs + "/a.pdf", "one");
+            string token = m.GetAccessToken(m.GetUserId(), m.GetUserPassword());
+            ContainerInfo c = m.GetContainerInfo(token, m.GetUserInfo(token).WebArchive);
+            Assert.True(m.UpdateBackupFileList(true));
+
+            // btn_BackupCancel_Click の中止
+            m.HikkoshiCancel();
+            m.BackupCancel();
+            m.UploadCancel();
+            m.UpdateOnlineStorage(token, c);
+            Assert.False(File.Exists(online + "/a.pdf"));
+            Assert.Equal("1", new DbAccess().GetConfigValue("select * from BackupInfo", "switch"));
+
+            m.BackupCancelReset();
+            Assert.True(m.UpdateOnlineStorage(token, c));
+            Assert.Equal("one", File.ReadAllText(online + "/a.pdf"));
+        }
+
+        [Fact]
         public void Upgrade_FromAnInstallWithNoVersionRenamesTheOldFolders()
         {
             Modules m = ss.SignIn("old@example.jp");
