@@ -818,7 +818,7 @@ namespace PCBackupNavi
             {
                 try
                 {
-                    RegistryKey runKey = Registry.CurrentUser.OpenSubKey(KEY_NAME, true);
+                    RegistryKey runKey = Registry.CurrentUser.CreateSubKey(KEY_NAME);
                     runKey.SetValue(m_Config.WindowName, Application.ExecutablePath);
                     runKey.Close();
                 }
@@ -834,7 +834,7 @@ namespace PCBackupNavi
                 {
                     try
                     {
-                        RegistryKey runKey = Registry.CurrentUser.OpenSubKey(KEY_NAME, true);
+                        RegistryKey runKey = Registry.CurrentUser.CreateSubKey(KEY_NAME);
                         runKey.DeleteValue(m_Config.WindowName);
                         runKey.Close();
                     }
