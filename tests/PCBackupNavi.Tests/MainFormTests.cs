@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Threading;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
@@ -9,8 +11,15 @@ using Xunit;
 namespace PCBackupNavi.Tests
 {
     [Collection("Program")]
-    public class MainFormTests
+    public class MainFormTests : IClassFixture<SugarSyncStandIn>
     {
+        private readonly SugarSyncStandIn ss;
+
+        public MainFormTests(SugarSyncStandIn ss)
+        {
+            this.ss = ss;
+        }
+
         private static void Set(object o, string name, object value)
         {
             typeof(BNaviMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance).SetValue(o, value);
@@ -39,6 +48,25 @@ namespace PCBackupNavi.Tests
             Assert.True(m.GetSheduleCancelStatus());
             using (RegistryKey run = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run")) {
                 Assert.Equal(Application.ExecutablePath, run.GetValue(config.WindowName));
+            }
+        }
+
+        // A start with a stored SugarSync account: the splash, the sign-in, and the main window
+        // going to the tray when it is shown.
+        [Fact]
+        public void Start_WithAStoredAccountSignsInAndGoesToTheTray()
+        {
+            ss.SignIn("start@example.jp");
+            using (BNaviMain fm = new BNaviMain()) {
+                Assert.Empty(Application.OpenForms.Cast<Form>().OfType<FormSplash>());
+                Assert.NotEqual("", typeof(BNaviMain).GetField("m_sAccessToken", BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance).GetValue(fm));
+                for (int i = 0; i < 20 && fm.Visible; i++) {
+                    Thread.Sleep(50);
+                    Application.DoEvents();
+                }
+                Assert.False(fm.Visible);
+                NotifyIcon icon = (NotifyIcon)typeof(BNaviMain).GetField("notifyIcon1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fm);
+                Assert.True(icon.Visible);
             }
         }
     }
