@@ -4,8 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
-using System.Runtime.Serialization;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Common;
@@ -41,7 +39,7 @@ namespace PCBackupNavi.Tests
 
         static void Click(Form f, string handler)
         {
-            f.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { null, EventArgs.Empty });
+            TestEnv.Call(f, handler, null, EventArgs.Empty);
         }
 
         static void Set(Form f, string name, string text) { f.Controls[name].Text = text; }
@@ -123,10 +121,8 @@ namespace PCBackupNavi.Tests
             Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + ((IPEndPoint)proxy.LocalEndpoint).Port);
             WebRequest.DefaultWebProxy = WebRequest.GetSystemWebProxy();
             try {
-                typeof(BNaviMain).GetField("m_Module", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new Modules());
-                object main = FormatterServices.GetUninitializedObject(typeof(BNaviMain));
-                GC.SuppressFinalize(main);
-                typeof(BNaviMain).GetMethod("ShowInformation", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, null);
+                TestEnv.SetField(typeof(BNaviMain), "m_Module", new Modules());
+                TestEnv.Call(TestEnv.NewMain(), "ShowInformation");
             } finally {
                 Environment.SetEnvironmentVariable("http_proxy", null);
                 WebRequest.DefaultWebProxy = WebRequest.GetSystemWebProxy();

@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading;
-using System.Reflection;
-using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Common;
 using Microsoft.Win32;
@@ -20,11 +18,6 @@ namespace PCBackupNavi.Tests
             this.ss = ss;
         }
 
-        private static void Set(object o, string name, object value)
-        {
-            typeof(BNaviMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance).SetValue(o, value);
-        }
-
         // The main window's two check boxes: auto start (the Run key) and "自動でバックアップしない".
         [Fact]
         public void CheckBoxes_StoreAutoStartAndScheduleCancel()
@@ -34,15 +27,14 @@ namespace PCBackupNavi.Tests
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\Microsoft\Windows\CurrentVersion\Run", false);
             var m = new Modules();
             var config = new Config();
-            BNaviMain fm = (BNaviMain)FormatterServices.GetUninitializedObject(typeof(BNaviMain));
-            GC.SuppressFinalize(fm);
-            Set(null, "m_Module", m);
-            Set(null, "m_Config", config);
-            Set(fm, "cb_AutoStart", new CheckBox { Checked = true });
-            Set(fm, "cb_ScheduleCancel", new CheckBox { Checked = true });
+            BNaviMain fm = TestEnv.NewMain();
+            TestEnv.SetField(typeof(BNaviMain), "m_Module", m);
+            TestEnv.SetField(typeof(BNaviMain), "m_Config", config);
+            TestEnv.SetField(fm, "cb_AutoStart", new CheckBox { Checked = true });
+            TestEnv.SetField(fm, "cb_ScheduleCancel", new CheckBox { Checked = true });
 
-            typeof(BNaviMain).GetMethod("cb_AutoStart_CheckedChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fm, new object[] { null, EventArgs.Empty });
-            typeof(BNaviMain).GetMethod("cb_ScheduleCancel_CheckedChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fm, new object[] { null, EventArgs.Empty });
+            TestEnv.Call(fm, "cb_AutoStart_CheckedChanged", null, EventArgs.Empty);
+            TestEnv.Call(fm, "cb_ScheduleCancel_CheckedChanged", null, EventArgs.Empty);
 
             Assert.True(m.GetAutoStartStatus());
             Assert.True(m.GetSheduleCancelStatus());
@@ -59,13 +51,13 @@ namespace PCBackupNavi.Tests
             ss.SignIn("start@example.jp");
             using (BNaviMain fm = new BNaviMain()) {
                 Assert.Empty(Application.OpenForms.Cast<Form>().OfType<FormSplash>());
-                Assert.NotEqual("", typeof(BNaviMain).GetField("m_sAccessToken", BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance).GetValue(fm));
+                Assert.NotEqual("", TestEnv.Field(fm, "m_sAccessToken"));
                 for (int i = 0; i < 20 && fm.Visible; i++) {
                     Thread.Sleep(50);
                     Application.DoEvents();
                 }
                 Assert.False(fm.Visible);
-                NotifyIcon icon = (NotifyIcon)typeof(BNaviMain).GetField("notifyIcon1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fm);
+                NotifyIcon icon = (NotifyIcon)TestEnv.Field(fm, "notifyIcon1");
                 Assert.True(icon.Visible);
             }
         }

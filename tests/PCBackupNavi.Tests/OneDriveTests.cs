@@ -3,8 +3,6 @@ using System.Collections;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.Serialization;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -30,15 +28,7 @@ namespace PCBackupNavi.Tests
             Environment.SetEnvironmentVariable("ONEDRIVE_STUB_DIR", drive);
             Environment.SetEnvironmentVariable("ONEDRIVE_STUB_QUOTA", null);
             config = new Config();
-            typeof(BNaviMain).GetField("m_Config", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, config);
-        }
-
-        // BNaviMain without its constructor (which shows dialogs): only what the sign-in needs.
-        private static BNaviMain NewMain()
-        {
-            BNaviMain fm = (BNaviMain)FormatterServices.GetUninitializedObject(typeof(BNaviMain));
-            GC.SuppressFinalize(fm);
-            return fm;
+            TestEnv.SetField(typeof(BNaviMain), "m_Config", config);
         }
 
         // The sign-in dialog arriving at uri, with BNaviMain.OnOneDriveAuthCompleted as its callback.
@@ -46,13 +36,12 @@ namespace PCBackupNavi.Tests
         {
             var callback = (Action<AuthResult>)Delegate.CreateDelegate(typeof(Action<AuthResult>), fm, "OnOneDriveAuthCompleted");
             var dlg = new BNaviAuthDlg("https://login.live.com/oauth20_authorize.srf", EndUrl, callback);
-            typeof(BNaviAuthDlg).GetMethod("webBrowser1_Navigated", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(dlg, new object[] { null, new WebBrowserNavigatedEventArgs(new Uri(uri)) });
+            TestEnv.Call(dlg, "webBrowser1_Navigated", null, new WebBrowserNavigatedEventArgs(new Uri(uri)));
         }
 
         private static BNaviMain SignedIn()
         {
-            BNaviMain fm = NewMain();
+            BNaviMain fm = TestEnv.NewMain();
             Arrive(fm, EndUrl + "?code=M1234&lc=1041");
             return fm;
         }
@@ -96,7 +85,7 @@ namespace PCBackupNavi.Tests
             Assert.Equal("access_denied", res.ErrorCode);
             Assert.Equal("The user has denied access.", res.ErrorDescription);
 
-            BNaviMain refused = NewMain();
+            BNaviMain refused = TestEnv.NewMain();
             Arrive(refused, EndUrl + "?error=access_denied");
             Assert.Null(refused.liveConnectClient);
         }

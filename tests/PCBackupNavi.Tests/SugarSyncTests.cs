@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Common;
@@ -91,16 +90,6 @@ namespace PCBackupNavi.Tests
             return docs;
         }
 
-        private static object Call(object o, string name, params object[] args)
-        {
-            return o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).Invoke(o, args);
-        }
-
-        private static object Field(object o, string name)
-        {
-            return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).GetValue(o);
-        }
-
         [Fact]
         public void BackupNow_UploadsUpdatesDeletesAndMovesChangedFolders()
         {
@@ -160,12 +149,12 @@ namespace PCBackupNavi.Tests
 
             string token = m.GetAccessToken(m.GetUserId(), m.GetUserPassword());
             var ex = new BnaviExplorer(token);
-            var cmb = (ComboBox)Field(ex, "cmb_Folders");
+            var cmb = (ComboBox)TestEnv.Field(ex, "cmb_Folders");
             cmb.SelectedIndex = cmb.FindStringExact(cfg.OnlineRootName);
-            Call(ex, "initTree");
-            ((Thread)Field(ex, "ThreadGetProc")).Join();
-            Call(ex, "timer_wait_Tick", null, EventArgs.Empty);
-            var tree = (TreeView)Field(ex, "treeView1");
+            TestEnv.Call(ex, "initTree");
+            ((Thread)TestEnv.Field(ex, "ThreadGetProc")).Join();
+            TestEnv.Call(ex, "timer_wait_Tick", null, EventArgs.Empty);
+            var tree = (TreeView)TestEnv.Field(ex, "treeView1");
             Func<TreeNodeCollection, TreeNode[]> all = null;
             all = ns => ns.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(all(n.Nodes))).ToArray();
             TreeNode[] nodes = all(tree.Nodes);
@@ -173,7 +162,7 @@ namespace PCBackupNavi.Tests
             nodes.Single(n => n.Text == "c.pdf").Checked = true;
 
             // btn_GetFiles_Click のリスト作成（保存先のダイアログは出さない）
-            ex.m_aDownloadPathList = (ArrayList)Call(ex, "GetCheckedFileList", tree.Nodes);
+            ex.m_aDownloadPathList = (ArrayList)TestEnv.Call(ex, "GetCheckedFileList", tree.Nodes);
             foreach (string p in ex.m_aDownloadPathList) {
                 ex.m_aDownloadUrlList.Add(BnaviExplorer.m_dtOnline.Select("FULLPATH = '" + p.Replace("'", "''") + "'")[0]["REF"].ToString());
             }
