@@ -133,7 +133,7 @@ namespace PCBackupNavi
                             continue;
                         }
 
-                        //所令チェック
+                        //空き容量チェック
                         IDictionary<string, object> quota = this.LiveCall((c, ct) => c.GetAsync(this.m_Config.OneDriveRootPath + "/quota", ct)).Result;
                         if (ulong.Parse(quota["available"].ToString()) < uSize)
                         {
