@@ -94,6 +94,7 @@ namespace FileApi {
                     connCE.Open();
                     SqlCeCommand SqlCeCmd = new SqlCeCommand( strSQL, connCE );
                     iRet = SqlCeCmd.ExecuteNonQuery();
+                    SqlCeCmd.Dispose();
                     connCE.Close();
                 }
             }
@@ -117,10 +118,10 @@ namespace FileApi {
 
                     try {
                         for ( int i = 0; i < strSQL.Length; i++ ) {
-                            SqlCeCommand SqlCeCmd = new SqlCeCommand( strSQL[i], connCE );
-                            SqlCeCmd.Transaction = transCE;
-                            SqlCeCmd.ExecuteNonQuery();
-                            SqlCeCmd.Dispose();
+                            using ( SqlCeCommand SqlCeCmd = new SqlCeCommand( strSQL[i], connCE ) ) {
+                                SqlCeCmd.Transaction = transCE;
+                                SqlCeCmd.ExecuteNonQuery();
+                            }
                             iRet++;
                         }
                         transCE.Commit();
@@ -150,6 +151,8 @@ namespace FileApi {
                     connCE.Close();
                     DataSet dSet = new DataSet();
                     sqlcedataAdapter.Fill( dSet, tbName );
+                    sqlcedataAdapter.SelectCommand.Dispose();
+                    sqlcedataAdapter.Dispose();
                     return dSet;
                 }
             }

@@ -234,9 +234,14 @@ namespace FileApi{
                     if ( _BackupStop == true ) {
                         break;
                     }
-                    // GetAttributes is outside any try, so a file removed between listing and here
-                    // throws out of the whole search.
-                    FileAttributes attr = File.GetAttributes( name );    // ディレクトリか（NG）
+                    // A file removed or denied between listing and here is skipped.
+                    FileAttributes attr;
+                    try {
+                        attr = File.GetAttributes( name );    // ディレクトリか（NG）
+                    }
+                    catch ( Exception ) {
+                        continue;
+                    }
                     if ( ( attr & FileAttributes.Hidden ) == 0 ) {
                         try {
                             files.Add( name );
@@ -256,7 +261,13 @@ namespace FileApi{
                     if ( _BackupStop == true ) {
                         break;
                     }
-                    FileAttributes attr = File.GetAttributes( name );    // ディレクトリか（NG）
+                    FileAttributes attr;
+                    try {
+                        attr = File.GetAttributes( name );    // ディレクトリか（NG）
+                    }
+                    catch ( Exception ) {
+                        continue;
+                    }
                     // Hidden folders are never pushed, so nothing beneath them is searched even
                     // when the files there are not hidden.
                     if ( ( attr & FileAttributes.Hidden ) == 0 ) {
@@ -271,8 +282,8 @@ namespace FileApi{
 
         /// <summary>
         /// Opens each matching file as a Bitmap to look for an ASCII-typed 0x9003 property; any
-        /// load failure counts as not a photo. The bitmap is not disposed here, so the file may
-        /// stay locked until collected.
+        /// load failure counts as not a photo. The bitmap is disposed before returning, so the file
+        /// is not left locked.
         /// </summary>
         private static bool isPicturesPhoto( String name ) {
             String ext = String.Empty;
@@ -283,11 +294,12 @@ namespace FileApi{
                     // Extension match ignores case, so ".JPG" matches ".jpg"; a name without an
                     // extension gives an empty string and never matches a dotted filter.
                     if ( String.Compare( ext, targetExt, true ) == 0 ) {
-                        Bitmap files = new Bitmap( name );
-                        // プロパティを順に見ていく
-                        foreach ( System.Drawing.Imaging.PropertyItem prop in files.PropertyItems ) {
-                            if ( prop.Id == 0x9003 && prop.Type == 2 ) {    // Exifデータがあればtrueを返す
-                                return true;
+                        using ( Bitmap files = new Bitmap( name ) ) {
+                            // プロパティを順に見ていく
+                            foreach ( System.Drawing.Imaging.PropertyItem prop in files.PropertyItems ) {
+                                if ( prop.Id == 0x9003 && prop.Type == 2 ) {    // Exifデータがあればtrueを返す
+                                    return true;
+                                }
                             }
                         }
                         return false;

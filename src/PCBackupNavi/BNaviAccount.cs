@@ -136,6 +136,7 @@ namespace PCBackupNavi
             //GraphicsオブジェクトからDPIを得る
             System.Drawing.Graphics g = this.CreateGraphics();
             float dpiX = g.DpiX;
+            g.Dispose();
             lbl_Title.Font = new Font(lbl_Title.Font.Name, m_Config.fSize0975pt(dpiX), lbl_Title.Font.Style);
             label1.Font = new Font(label1.Font.Name, m_Config.fSize0900pt(dpiX), label1.Font.Style);
             label2.Font = new Font(label2.Font.Name, m_Config.fSize0900pt(dpiX), label2.Font.Style);

@@ -72,11 +72,10 @@ namespace PCBackupNavi {
             // スリープキャンセル
             m_Module.SetSleepCancel();
 
-            // The flag is set only after Start, so DownloadProcMain also sets it itself; otherwise
-            // a timer tick before this line could see false and close the form early.
+            // The flag is set before Start, so a worker that ends at once is not marked running again.
+            m_bThreadActive = true;
             ThreadBackupProc = new System.Threading.Thread(new ThreadStart(DownloadProcMain));
             ThreadBackupProc.Start();
-            m_bThreadActive = true;
 
             // timer1 is a System.Timers.Timer with SynchronizingObject set to this form, so
             // Elapsed runs on the UI thread and may call Dispose.
@@ -189,8 +188,8 @@ namespace PCBackupNavi {
         #region "Get Control"
         /// <summary>
         /// Downloads every HIKKOSHI*.cab (case-insensitive) in the Settings container. It returns
-        /// false only when the container URL cannot be resolved; failures while saving a file go to
-        /// m_bDLResult instead.
+        /// false when the container URL cannot be resolved or its contents cannot be listed;
+        /// failures while saving a file go to m_bDLResult instead.
         /// </summary>
         private static bool GetSettingFile(string sDownloadPath, string sOnlineRootName) {
             string sContainerURI = string.Empty;
@@ -212,15 +211,25 @@ namespace PCBackupNavi {
 
             m_Module.SetLogFile("PC設定のダウンロードを開始しました。", false);
 
-            Content list = m_Client.GetContents(m_sAccessToken, sContainerURI + "/contents");
+            Content list;
+            try {
+                list = m_Client.GetContents(m_sAccessToken, sContainerURI + "/contents");
+            } catch (Exception) {
+                return false;
+            }
 
             for (int i = 0; i < list.FileItems.Count(); i++) {
                 if (m_bCancel) {
                     break;
                 }
                 if (list.FileItems.ElementAt(i).DisplayName.StartsWith("HIKKOSHI", true, null) && list.FileItems.ElementAt(i).DisplayName.EndsWith(".cab", true, null)) {
-                    if (!Directory.Exists(sDownloadPath)) {
-                        Directory.CreateDirectory(sDownloadPath);
+                    try {
+                        if (!Directory.Exists(sDownloadPath)) {
+                            Directory.CreateDirectory(sDownloadPath);
+                        }
+                    } catch (Exception) {
+                        m_bDLResult = false;
+                        break;
                     }
                     System.IO.Stream stream = null;
                     // Up to 3 attempts, renewing the token after each failure. If all three fail,
@@ -327,6 +336,7 @@ namespace PCBackupNavi {
         private void SetAdjustFont() {
             Graphics gh = this.CreateGraphics();
             float fPixLen = gh.DpiX;
+            gh.Dispose();
 
             label1.Font = new Font(label1.Font.Name, m_Config.fSize0900pt(fPixLen), label1.Font.Style);
             btn_Cancel.Font = new Font(btn_Cancel.Font.Name, m_Config.fSize0900pt(fPixLen), btn_Cancel.Font.Style);
@@ -340,9 +350,10 @@ namespace PCBackupNavi {
             m_bThreadActive = true;
 
             if (m_Module.isSugarSync()) {
-                // The return value is not checked; a missing container leaves m_bDLResult as set
-                // before the call.
-                GetSettingFile(m_sDownlaodPath, m_sOnlineRootName);
+                // A container that can't be resolved or listed counts as a failed download.
+                if (!GetSettingFile(m_sDownlaodPath, m_sOnlineRootName)) {
+                    m_bDLResult = false;
+                }
             } else  if (m_Module.isOneDrive()) {
                 // ダウンロードフォルダの作成
                 try {

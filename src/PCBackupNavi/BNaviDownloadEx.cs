@@ -63,9 +63,9 @@ namespace PCBackupNavi {
             // スリープキャンセル
             m_Module.SetSleepCancel();
 
+            m_bThreadActive = true;
             ThreadBackupProc = new System.Threading.Thread(new ThreadStart(DownloadProcMain));
             ThreadBackupProc.Start();
-            m_bThreadActive = true;
 
             timer1.Enabled = true;
             this.AutoSize = false;
@@ -139,6 +139,7 @@ namespace PCBackupNavi {
         private void SetAdjustFont() {
             Graphics gh = this.CreateGraphics();
             float fPixLen = gh.DpiX;
+            gh.Dispose();
 
             label1.Font = new Font(label1.Font.Name, m_Config.fSize0900pt(fPixLen), label1.Font.Style);
             btn_Cancel.Font = new Font(btn_Cancel.Font.Name, m_Config.fSize0900pt(fPixLen), btn_Cancel.Font.Style);

@@ -167,7 +167,7 @@ namespace PCBackupNavi
             string sFolderPath = SetSearchFolderPath();
             if(sFolderPath.Length <= 0){ return; }
             
-            sMsg = "ファイルはすべて上書きされます。\n\rダウンロードを開始してよろしいですか？";
+            sMsg = "ファイルはすべて上書きされます。\r\nダウンロードを開始してよろしいですか？";
             if (DialogResult.Yes == MessageBox.Show(sMsg, TITLE_EXLORER, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk))
             {
                 m_bDLCancel = false;
@@ -441,6 +441,7 @@ namespace PCBackupNavi
             // every request.
             m_sAccessToken = m_Module.GetAccessToken(m_Module.GetUserId(), m_Module.GetUserPassword());
 
+            m_bThreadActive = true;
             ThreadGetProc = new Thread(GetListProc);
             ThreadGetProc.Start();
             timer_wait.Enabled = true;
@@ -501,6 +502,7 @@ namespace PCBackupNavi
         {
             Graphics hGraphic = this.CreateGraphics();
             float fDpiX = hGraphic.DpiX;
+            hGraphic.Dispose();
 
             // Font Adjust
             lbl_Title.Font = new Font(lbl_Title.Font.Name, m_Config.fSize0975pt(fDpiX), lbl_Title.Font.Style);

@@ -77,6 +77,7 @@ namespace PCBackupNavi
             System.Drawing.Graphics g = this.CreateGraphics();
             // All fonts use the horizontal DPI only.
             float dpiX = g.DpiX;
+            g.Dispose();
             lbl_Title.Font = new Font(lbl_Title.Font.Name, m_Config.fSize0975pt(dpiX), lbl_Title.Font.Style);
             lb_InfoTitle.Font = new Font(lb_InfoTitle.Font.Name, m_Config.fSize1800pt(dpiX), lb_InfoTitle.Font.Style);
             lnk_InfoURL.Font = new Font(lnk_InfoURL.Font.Name, m_Config.fSize1800pt(dpiX), lnk_InfoURL.Font.Style);

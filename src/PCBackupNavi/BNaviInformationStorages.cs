@@ -72,6 +72,7 @@ namespace PCBackupNavi
             //GraphicsオブジェクトからDPIを得る
             System.Drawing.Graphics g = this.CreateGraphics();
             float dpiX = g.DpiX;
+            g.Dispose();
             lbl_Title.Font = new Font(lbl_Title.Font.Name, m_Config.fSize0975pt(dpiX), lbl_Title.Font.Style);
             lb_Info.Font = new Font(lb_Info.Font.Name, m_Config.fSize0900pt(dpiX), lb_Info.Font.Style);
             lnk_InfoURL.Font = new Font(lnk_InfoURL.Font.Name, m_Config.fSize0900pt(dpiX), lnk_InfoURL.Font.Style);

@@ -33,6 +33,7 @@ namespace PCBackupNavi
         private string sStartUrl { get; set; }
         private string sEndUrl { get; set; }
         private BNaviAuthDlg af = null;
+        private bool bExchange = false;
 
         private static SugarSyncApi.UserInfo m_uUserInfo;
         private static SugarSyncApi.ContainerInfo m_cContInfo;
@@ -1080,7 +1081,9 @@ namespace PCBackupNavi
                 //プログレスバー、残り件数表示
                 Bitmap bmp = new Bitmap(pb_reload.Image);
                 bmp.RotateFlip(RotateFlipType.Rotate90FlipNone);
+                Image oldImage = pb_reload.Image;
                 pb_reload.Image = (Image)bmp;
+                oldImage.Dispose();
                 // The count label is refreshed on the first tick after a start (counter -1), then
                 // every 121 ticks (about 30 seconds) for cloud backups, or every 5 ticks (about
                 // 1.25 seconds) for local backups.
@@ -1236,11 +1239,19 @@ namespace PCBackupNavi
         {
             if (res.AuthorizeCode != null)
             {
-                // The auth code from the login dialog is exchanged for a session;
-                // liveConnectClient stays null if the dialog returns no code, and GetToken reads
-                // that as failure.
-                this.session = await AuthClient.ExchangeAuthCodeAsync(res.AuthorizeCode);
-                this.liveConnectClient = new LiveConnectClient(this.session);
+                // The auth code from the login dialog is exchanged for a session while GetToken
+                // waits on bExchange; liveConnectClient stays null if the dialog returns no code,
+                // and GetToken reads that as failure.
+                bExchange = true;
+                try
+                {
+                    this.session = await AuthClient.ExchangeAuthCodeAsync(res.AuthorizeCode);
+                    this.liveConnectClient = new LiveConnectClient(this.session);
+                }
+                finally
+                {
+                    bExchange = false;
+                }
             }
             this.CleanupAuthForm();
         }
@@ -1344,6 +1355,13 @@ namespace PCBackupNavi
                         af = new BNaviAuthDlg(sStartUrl, sEndUrl, OnOneDriveAuthCompleted);
                         af.FormClosed += new FormClosedEventHandler(BNaviAuthDlg_FormClosed);
                         af.ShowDialog(this);
+
+                        // The dialog can close before the code exchange has finished, so it is waited for.
+                        while (bExchange)
+                        {
+                            Thread.Sleep(100);
+                            Application.DoEvents();
+                        }
 
                         // After a OneDrive login, the SugarSync token is cleared so CheckAccount
                         // and the other code can't use a stale one.
@@ -1660,6 +1678,7 @@ namespace PCBackupNavi
             Graphics gfx = this.CreateGraphics();
             //pointの件数を取得
             float fDpiX = gfx.DpiX;
+            gfx.Dispose();
 
             lbl_Title.Font = new Font(lbl_Title.Font.Name, m_Config.fSize0975pt(fDpiX), lbl_Title.Font.Style);
             cb_ScheduleCancel.Font = new Font(cb_ScheduleCancel.Font.Name, m_Config.fSize0975pt(fDpiX), cb_ScheduleCancel.Font.Style);

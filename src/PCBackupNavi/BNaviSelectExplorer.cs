@@ -101,6 +101,7 @@ namespace PCBackupNavi
             //GraphicsオブジェクトからDPIを得る
             System.Drawing.Graphics g = this.CreateGraphics();
             float dpiX = g.DpiX;
+            g.Dispose();
             lbl_Title.Font = new Font(lbl_Title.Font.Name, m_Config.fSize0975pt(dpiX), lbl_Title.Font.Style);
             btn_Browzer.Font = new Font(btn_Browzer.Font.Name, m_Config.fSize0900pt(dpiX), btn_Browzer.Font.Style);
             btn_Explorer.Font = new Font(btn_Explorer.Font.Name, m_Config.fSize0900pt(dpiX), btn_Explorer.Font.Style);

@@ -325,6 +325,7 @@ namespace PCBackupNavi
             //GraphicsオブジェクトからDPIを得る
             System.Drawing.Graphics g = this.CreateGraphics();
             float dpiX = g.DpiX;
+            g.Dispose();
             lbl_Title.Font = new Font(lbl_Title.Font.Name, m_Config.fSize0975pt(dpiX), lbl_Title.Font.Style);
             // 他のコントロールはフォームのフォントを使う
             this.Font = new Font(this.Font.Name, m_Config.fSize0900pt(dpiX), this.Font.Style);

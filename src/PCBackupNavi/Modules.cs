@@ -1310,6 +1310,10 @@ namespace PCBackupNavi
                 {
                     bchk = true;
                 }
+                else
+                {
+                    bchk = false;
+                }
             }
             return bchk;
         }
@@ -2182,7 +2186,10 @@ namespace PCBackupNavi
             DataTable dt = ds.Tables["SIZE"];
             foreach (DataRow r in dt.Rows)
             {
-                uCount = long.Parse(r["sz"].ToString());
+                if (r["sz"] != DBNull.Value)
+                {
+                    uCount = long.Parse(r["sz"].ToString());
+                }
                 break;
             }
             ds.Clear(); 

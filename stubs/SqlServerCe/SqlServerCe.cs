@@ -116,11 +116,14 @@ namespace System.Data.SqlServerCe
         }
     }
 
-    public class SqlCeDataAdapter
+    public class SqlCeDataAdapter : IDisposable
     {
         SqliteDataAdapter m_adapter;
 
-        public SqlCeDataAdapter(SqlCeCommand command) { m_adapter = new SqliteDataAdapter(command.Cmd); }
+        public SqlCeDataAdapter(SqlCeCommand command) { SelectCommand = command; m_adapter = new SqliteDataAdapter(command.Cmd); }
+
+        public SqlCeCommand SelectCommand { get; private set; }
+        public void Dispose() { m_adapter.Dispose(); }
 
         // Like the real one, opens and closes the connection itself when it is closed.
         public int Fill(DataSet dataSet, string srcTable) { return SqlCeException.Run(() => m_adapter.Fill(dataSet, srcTable)); }

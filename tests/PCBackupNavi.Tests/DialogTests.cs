@@ -96,6 +96,18 @@ namespace PCBackupNavi.Tests
                 Assert.Single(boxes);
             }
             Assert.Contains("Favorites=1", File.ReadAllText(Path.Combine(dir, "HIKKOSHI.cab")));
+
+            // PC設定フォルダのないPC、作れない保存先は失敗になる
+            new SugarSyncApi.SugarSyncClient().GetContainerUrl(token, "OTHER", m.GetContainerInfo(token, m.GetUserInfo(token).WebArchive).Contents, true);
+            foreach (string[] pcAndFolder in new[] { new[] { "OTHER", Path.Combine(dir, "other") }, new[] { cfg.OnlineRootName, Path.Combine(dir, "HIKKOSHI.cab", "x") } }) {
+                using (var boxes = new Boxes()) {
+                    var dlg = new BNaviSelectPCSetting(token, null);
+                    ((ComboBox)dlg.Controls["cmb_PCList"]).SelectedItem = pcAndFolder[0];
+                    Set(dlg, "txt_Folder", pcAndFolder[1]);
+                    Click(dlg, "btn_Download_Click");
+                    Assert.False(dlg.m_bDLResult);
+                }
+            }
         }
 
         [Fact]

@@ -20,6 +20,8 @@ namespace PCBackupNavi.Tests
             Directory.CreateDirectory(dest);
             Modules m = new Modules();
             string root = Path.Combine(dest, new Config().OnlineRootName);
+            // リストが空なら必要な容量は0
+            Assert.Equal(0, m.BFileSaveSize(true));
 
             // BNaviMain.LocalBackupProcMain's steps
             Assert.True(m.UpdateBackupFileList(false));
